@@ -59,11 +59,12 @@ public class TinyPilgrim : MonoBehaviour {
             return;
         }
 
-        // GetEaten reports to LevelWatcher on every physics step while dead is set, and the
-        // movement below still runs afterwards.
+        // An eaten pilgrim reports to LevelWatcher once, in the first physics step after dead is
+        // set, and leaves the level without moving again.
         if (dead)
         {
             GetEaten();
+            return;
         }
 
         // ApplySteering moves against this vector, so each term points away from where the pilgrim
@@ -103,6 +104,7 @@ public class TinyPilgrim : MonoBehaviour {
 		
 		LevelWatcher level_watcher = transform.parent.GetComponent<LevelWatcher>();
 		level_watcher.IncrementEaten(this.transform);
+		Destroy(gameObject);
 	}
 	
 	protected void AchieveApothesis(){

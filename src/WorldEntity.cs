@@ -18,7 +18,7 @@ public class WorldEntity : MonoBehaviour {
 		the_earth = transform.parent.GetComponent<Earth>();
 		
 		if(!the_earth){
-			Debug.LogError("TinyPilgrim can't find the Earth!");
+			Debug.LogError("WorldEntity can't find the Earth!");
 		}
 		
 	
