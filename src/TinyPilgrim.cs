@@ -40,7 +40,7 @@ public class TinyPilgrim : MonoBehaviour {
 
 		
 		//Set up Locations.
-		birthplace = new Vector2((float)Random.Range(0.0f, 1.0f), (float)Random.Range(0.0f, 1.0f));
+		birthplace = new Vector2(Random.Range(0.0f, 1.0f), Random.Range(0.0f, 1.0f));
 		my_place_on_the_earth = birthplace;
 
         // Set hopping phase to random.

@@ -29,7 +29,7 @@ public class Wolf : MonoBehaviour {
 		
 	
 		//Set up Locations.
-		birthplace = new Vector2((float)Random.Range(0.0f, 1.0f), (float)Random.Range(0.0f, 1.0f));
+		birthplace = new Vector2(Random.Range(0.0f, 1.0f), Random.Range(0.0f, 1.0f));
 		my_place_on_the_earth = birthplace;
 
         hopping_phase = Random.Range(0.0f, 1.0f);
