@@ -40,16 +40,16 @@ public class Wolf : MonoBehaviour {
 	void FixedUpdate () {
         Vector2 steering = Vector2.zero;
         // Overwritten by SteeringNearestSheep. The starting value is never read.
-        float placeholder_distance = 99.0f;
+        float distance_to_nearest_sheep = 99.0f;
         steering += the_earth.AvoidSheepdog(my_place_on_the_earth) * 4.0f;
         // This term points toward the pilgrim only because ApplySteering subtracts the steering
         // vector.
-        steering += SteeringNearestSheep(out placeholder_distance);
+        steering += SteeringNearestSheep(out distance_to_nearest_sheep);
         ApplySteering(steering);
         StayInBounds();
 
         // Eat affected sheep
-        if (placeholder_distance < 0.01f) {
+        if (distance_to_nearest_sheep < 0.01f) {
             bool got_eaten;
             got_eaten = the_earth.KillSheepNearHere(my_place_on_the_earth, 0.01f);
 
